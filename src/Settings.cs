@@ -9,20 +9,20 @@ public sealed class Settings
     public string? LastFile   { get; set; }
     public string? SheetsUrl  { get; set; }
 
-    static string PathOf => Path.Combine(System.Environment.GetFolderPath(
+    static string FilePath => Path.Combine(System.Environment.GetFolderPath(
         System.Environment.SpecialFolder.ApplicationData), "HronosTrack", "settings.json");
 
     public static Settings Load()
     {
         // A missing or unreadable file quietly yields default settings, so Load never throws.
-        try { return JsonSerializer.Deserialize<Settings>(File.ReadAllText(PathOf)) ?? new Settings(); }
+        try { return JsonSerializer.Deserialize<Settings>(File.ReadAllText(FilePath)) ?? new Settings(); }
         catch { return new Settings(); }
     }
 
     public void Save()
     {
         // File.WriteAllText does not create folders, so the directory is made first.
-        Directory.CreateDirectory(Path.GetDirectoryName(PathOf)!);
-        File.WriteAllText(PathOf, JsonSerializer.Serialize(this));
+        Directory.CreateDirectory(Path.GetDirectoryName(FilePath)!);
+        File.WriteAllText(FilePath, JsonSerializer.Serialize(this));
     }
 }
