@@ -31,7 +31,7 @@ public static class Store
     };
 
     public static string DefaultPath =>
-        Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments),
+        Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments),
                      "Hronos Track", "My time.hrtrack");
 
     public static HrFile Load(string path)
